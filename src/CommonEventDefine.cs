@@ -1,0 +1,6 @@
+public static class CommonEventDefine
+{
+    public const string ChangeCoin = "ChangeCoin";
+    public const string ChangeStar = "ChangeStar";
+    public const string ChangeLevel = "ChangeLevel";
+}
