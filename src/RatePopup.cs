@@ -8,11 +8,13 @@ public class RatePopup : Popup
     public override void OnShow(params object[] param)
     {
         MonoPersistent<GoogleAnalytic>.Instance.LogEvent("ShowRate");
+        Service<SettingService>.Instance.IncreaseRatePopupCount();
     }
     
     public void Rate()
     {
         MonoPersistent<GoogleAnalytic>.Instance.LogEvent("ClickRate");
+        Service<SettingService>.Instance.ClickRate();
         
         // Opens this app's own store page through the market scheme, then closes the prompt.
         Application.OpenURL(string.Format("market://details?id={0}", Application.bundleIdentifier));

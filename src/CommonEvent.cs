@@ -1,4 +1,4 @@
-public static class CommonEventDefine
+public class CommonEvent
 {
     public const string ChangeCoin = "ChangeCoin";
     public const string ChangeStar = "ChangeStar";

@@ -1,0 +1,10 @@
+using Common;
+
+public class GameController : MonoPersistent<GameController>
+{
+    public void AddCoin(int coin)
+    {
+        GameData.getInstance().coin += coin;
+        EventNotifier<CommonEvent>.Instance.Notify(CommonEvent.ChangeCoin);
+    }
+}
