@@ -51,10 +51,10 @@ public static class Program
                     Pick(words[1], words.Length > 2 ? int.Parse(words[2]) : 1).GetComponent<Button>().onClick.Invoke();
                     break;
                 case "touch":
-                    EasyTouch.Touch(Pick(words[1], 1));
+                    EasyTouch.Touch(Pick(words[1]));
                     break;
                 case "send":
-                    Send(Pick(words[1], 1), words[2], words.Skip(3).ToArray());
+                    Send(Pick(words[1]), words[2], words.Skip(3).ToArray());
                     break;
                 case "popup":
                     object[] param = words.Skip(2).Select(w => int.TryParse(w, out int i) ? i : (object)w).ToArray();
@@ -82,7 +82,7 @@ public static class Program
     /// <summary>
     /// The n-th active object at that path: its first name found as GameObject.Find finds, the rest as Transform.Find.
     /// </summary>
-    static GameObject Pick(string path, int n)
+    public static GameObject Pick(string path, int n = 1)
     {
         string[] parts = path.Split('/', 2);
         var found = Host.Objects(true).Where(g => g.name == parts[0])
@@ -127,11 +127,11 @@ public static class Program
     {
         if (type == typeof(GameObject))
         {
-            return Pick(word, 1);
+            return Pick(word);
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            return Pick(word, 1).GetComponent(type);
+            return Pick(word).GetComponent(type);
         }
         return type == typeof(object) ? word : System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
     }

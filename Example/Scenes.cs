@@ -89,6 +89,7 @@ public static class Scenes
         }
         panel.Detail = Make("Detail", panel.transform);
         panel.btnConfirm = Press("btnConfirm", panel.Detail.transform, panel.OnClick);
+        panel.btnConfirm.AddComponent<Image>();
         panel.tip1 = Label("tip1", panel.Detail.transform);
         panel.tip2 = Label("tip2", panel.Detail.transform);
         panel.DetailIcon = Make("DetailIcon", panel.Detail.transform).AddComponent<Image>();
@@ -99,6 +100,7 @@ public static class Scenes
         Make("sky", null, typeof(SpriteRenderer), typeof(Sky));
         GameObject wall = Make("wall", Make("wallroot", null, typeof(Animator)).transform);
         wall.AddComponent<Wall>().PanelGameOver = Make("PanelGameOver", wall.transform);
+        wall.GetComponent<Wall>().PanelGameOver.AddComponent<Image>();
         wall.GetComponent<Wall>().PanelGameOver.SetActive(false);
         Make("pbrhp", null, typeof(Image));
         Make("expbarpb", null, typeof(Image));

@@ -12,6 +12,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
     {
         string hit = eventCategory + "/" + eventAction + "/" + eventLabel + "/" + value;
         sent.Add(hit);
-        Debug.Log("Analytics " + androidTrackingCode + " " + productName + " " + bundleIdentifier + " " + bundleVersion + ": " + hit);
+        Debug.Log("Analytics " + androidTrackingCode + ": " + hit);
     }
 }
