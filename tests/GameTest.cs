@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Common;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -33,6 +34,8 @@ public abstract class GameTest : IDisposable
         {
             typeof(Service<>).MakeGenericType(t).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+        typeof(PlayGamesPlatform).GetProperty("Instance").SetValue(null, null);
+        output.GetStringBuilder().Clear();
         Console.SetOut(output);
         Program.Start(prefs);
     }
