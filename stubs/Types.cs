@@ -113,7 +113,7 @@ namespace UnityEngine
 
         public static float Range(float min, float max)
         {
-            return min + (float)random.NextDouble() * (max - min);
+            return min + random.Next(0x1000001) / (float)0x1000000 * (max - min);
         }
     }
 
