@@ -139,7 +139,12 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
-            if (!components.OfType<MonoBehaviour>().Select(m => Host.Send(m, methodName, value)).ToList().Contains(true))
+            bool received = false;
+            foreach (MonoBehaviour m in components.OfType<MonoBehaviour>().ToList())
+            {
+                received |= Host.Send(m, methodName, value);
+            }
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
