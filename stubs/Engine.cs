@@ -86,7 +86,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -181,14 +180,9 @@ namespace UnityEngine
         {
             return gameObject.GetComponentInChildren<T>(includeInactive);
         }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObject.SendMessage(methodName, value);
-        }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -197,11 +191,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent => parentTransform;
 
         public Vector3 position
         {
@@ -248,11 +238,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             position = position + translation;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 
