@@ -176,7 +176,6 @@ public class RightSection : MonoBehaviour {
 			}
 			break;
 		case "slot3":
-			magicTime3 = maxMagic;
 			switch (GameData.getInstance ().cMagic3) {
 			case 1:
 				createThunder (1);

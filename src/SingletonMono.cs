@@ -33,7 +33,10 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
     public void OnDestroy()
     {
         OnDestroyObject();
-        inst = null;
+        if (inst == this)
+        {
+            inst = null;
+        }
     }
     public virtual void OnAwake()
     {

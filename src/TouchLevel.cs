@@ -5,6 +5,7 @@ public class TouchLevel : MonoBehaviour {
 
 	private TextMesh textMesh;
 	private Color startColor;
+	private Vector3 startScale;
     
     private void OnEnable()
 	{
@@ -34,6 +35,7 @@ public class TouchLevel : MonoBehaviour {
 	}
 
 	void Start () {
+		startScale = transform.localScale;
 	}
 
 	private void On_TouchStart(Gesture gesture)
@@ -45,9 +47,8 @@ public class TouchLevel : MonoBehaviour {
 		{	
 			Sequence mySequence  = DOTween.Sequence();  
 			mySequence.Append(gameObject.transform.DOScale(new Vector3(2,2,2),0.3f));
-			// localScale is read here, before the first tween runs, so the marker shrinks back to
-			// its scale at tap time.
-			mySequence.Append(gameObject.transform.DOScale(transform.localScale,0.3f)); 
+			// The marker shrinks back to its scale at Start, also when tapped again mid-tween.
+			mySequence.Append(gameObject.transform.DOScale(startScale,0.3f)); 
 			mySequence.Play();
 			loadGame(gesture);
 			GameManager.getInstance().playSfx("click");

@@ -23,7 +23,8 @@ public class BattleTests : GameTest
         Assert.Equal(1, GameData.getInstance().cLevel);
         Assert.True(marker == null && SceneManager.GetActiveScene().name == "Game");
         GameObject service = GameObject.Find("GameController");
-        Object.Instantiate(service);
+        Object.Destroy(Object.Instantiate(service));
+        Run("wait 0.02");
         Assert.Same(service.GetComponent<GameController>(), MonoPersistent<GameController>.Instance);
         Assert.True(GameObject.Find("UI") != null);
     }
