@@ -17,15 +17,15 @@ public class CoinInfoObject : Element
 	// Use this for initialization
 	void Start()
 	{
-		EventNotifier<CommonEvent>.Instance.Listen("ChangeCoin", () => {
+		EventNotifier<CommonEvent>.Instance.Listen(CommonEvent.ChangeCoin, () => {
 			UpdateCoin();
 		});
 
-		EventNotifier<CommonEvent>.Instance.Listen("ChangeStar", () => {
+		EventNotifier<CommonEvent>.Instance.Listen(CommonEvent.ChangeStar, () => {
 			UpdateStar();
 		});
 
-		EventNotifier<CommonEvent>.Instance.Listen("ChangeLevel", () => {
+		EventNotifier<CommonEvent>.Instance.Listen(CommonEvent.ChangeLevel, () => {
 			UpdateLevel();
 		});
 	}

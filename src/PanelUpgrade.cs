@@ -94,7 +94,7 @@ public class PanelUpgrade : UI.Popup
                 // one. They are only set after refreshDetail has run for a tapped cell.
                 GameData.getInstance().upstates[tRow-1, tCol-1] = 1;
                 GameData.getInstance().myStar -= tNeedStar;
-                Common.EventNotifier<CommonEvent>.Instance.Notify("ChangeStar");
+                Common.EventNotifier<CommonEvent>.Instance.Notify(CommonEvent.ChangeStar);
                 // Saves the grid with "_" between cells and "#" between rows. For example,
                 // "1_1_0#1_0_0#0_0_0#0_0_0" means two cells bought in row 1 and one in row 2.
                 string str = string.Empty;

@@ -7,13 +7,13 @@ public class RatePopup : Popup
 {
     public override void OnShow(params object[] param)
     {
-        MonoPersistent<GoogleAnalytic>.Instance.LogEvent("ShowRate");
+        MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.ShowRate);
         Service<SettingService>.Instance.IncreaseRatePopupCount();
     }
     
     public void Rate()
     {
-        MonoPersistent<GoogleAnalytic>.Instance.LogEvent("ClickRate");
+        MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.ClickRate);
         Service<SettingService>.Instance.ClickRate();
         
         // Opens this app's own store page through the market scheme, then closes the prompt.

@@ -16,7 +16,7 @@ public class ShopPopup : Popup
     
     public override void OnShow(params object[] param)
     {
-        MonoPersistent<GoogleAnalytic>.Instance.LogEvent("ShowShop");
+        MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.ShowShop);
         
         // Items are built only on the first show and reused afterwards, so prices keep the values
         // read at that time.
@@ -59,12 +59,12 @@ public class ShopPopup : Popup
             {
                 case 0:
                     coinAdd = 20000;
-                    MonoPersistent<GoogleAnalytic>.Instance.LogEvent("BuyCoin20000");
+                    MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.BuyCoin20000);
                     break;
                     
                 case 1:
                     coinAdd = 80000;
-                    MonoPersistent<GoogleAnalytic>.Instance.LogEvent("BuyCoin80000");
+                    MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.BuyCoin80000);
                     break;
             }
             

@@ -21,7 +21,7 @@ public class VideoIcon : MonoBehaviour
 		{
 			// The 2000 coins shown in the label are granted only in the success callback.
 			MonoPersistent<GameController>.Instance.AddCoin(2000);
-			MonoPersistent<GoogleAnalytic>.Instance.LogEvent("VideoReward");
+			MonoPersistent<GoogleAnalytic>.Instance.LogEvent(AnalyticEventDefine.VideoReward);
 		},
 		(error) =>
 		{

@@ -119,7 +119,7 @@ public class Wall : MonoBehaviour
         if (expPbr.fillAmount >= 1)
         {
             GameData.getInstance().myLevel++;
-			Common.EventNotifier<CommonEvent>.Instance.Notify("ChangeLevel");
+			Common.EventNotifier<CommonEvent>.Instance.Notify(CommonEvent.ChangeLevel);
             expPbr.fillAmount = 0;
             GameData.getInstance().levelExp = (int)GameData.getInstance().levelExp - (int)levelupEXP;
             levelupEXP = (Mathf.Pow(GameData.getInstance().myLevel - 1, 3) + 60.0f) / 5.0f * ((GameData.getInstance().myLevel - 1) * 2 + 60) * 2.0f;
