@@ -196,10 +196,10 @@ public class PanelUpgrade : UI.Popup
         tNeedLevel= GameData.getInstance().needlevels[tRow - 1, tCol - 1];
         tNeedStar = GameData.getInstance().needstars[tRow - 1, tCol - 1];
         tip1.text ="Level："+tNeedLevel.ToString()+ "\nStar：" + tNeedStar.ToString()+"\nDetail："+GameData.getInstance().upIllus[tRow-1, tCol-1];
-        Image sprite2d = g.transform.Find("icon").GetComponent<Image>();
-        DetailIcon.sprite = sprite2d.sprite;
-        DetailIcon.rectTransform.sizeDelta = sprite2d.rectTransform.sizeDelta;
-        DetailIcon.rectTransform.rotation = sprite2d.rectTransform.rotation;
+        Image icon = g.transform.Find("icon").GetComponent<Image>();
+        DetailIcon.sprite = icon.sprite;
+        DetailIcon.rectTransform.sizeDelta = icon.rectTransform.sizeDelta;
+        DetailIcon.rectTransform.rotation = icon.rectTransform.rotation;
         if (GameData.getInstance().upstates[tRow - 1, tCol - 1] == 1)
         {
             tip2.gameObject.SetActive(true);

@@ -68,23 +68,23 @@ public class RightSection : MonoBehaviour {
 		// A level of 0 matches no icon index, so a locked slot hides all three icons and keeps its
 		// lock.
 		for (int i = 1; i <= 3; i++) {
-			Transform transform = button1.transform.Find("icon" + i);
+			Transform icon1 = button1.transform.Find("icon" + i);
 
 			if (i != GameData.getInstance().cMagic1) {
-				transform.gameObject.SetActive(false);
+				icon1.gameObject.SetActive(false);
 			}
-			Transform transform2 = button2.transform.Find("icon" + i);
+			Transform icon2 = button2.transform.Find("icon" + i);
 
 			if (i != GameData.getInstance().cMagic2) {
-				transform2.gameObject.SetActive(false);
+				icon2.gameObject.SetActive(false);
 			}else{
 				button2.transform.Find("lock").gameObject.SetActive(false);
 			}
 
-			Transform transform3 = button3.transform.Find("icon" + i);
+			Transform icon3 = button3.transform.Find("icon" + i);
 
 			if (i != GameData.getInstance().cMagic3) {
-                transform3.gameObject.SetActive(false);
+                icon3.gameObject.SetActive(false);
             }else{
                 button3.transform.Find("lock").gameObject.SetActive(false);
             }
@@ -201,19 +201,19 @@ public class RightSection : MonoBehaviour {
 
     //创造冰块
     private void createIce(int iceNum){
-		GameObject tthunderball = GameObject.Find ("icemagic_1");
-		tthunderball = Instantiate (tthunderball, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity) as GameObject;
+		GameObject tice = GameObject.Find ("icemagic_1");
+		tice = Instantiate (tice, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity) as GameObject;
 		// Lower sprites draw in front. For example, y = -1.5 gives 1000 + 150 = 1150.
-		tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
-		tthunderball.GetComponent<IceMagic1>().play();
+		tice.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tice.transform.position.y * 100);
+		tice.GetComponent<IceMagic1>().play();
 
 		// Each extra copy is cloned from the previous one. Copies are placed within ±1 of the
 		// aimer, capped at x = 3, and at y between -2 and -1.
 		for (int i = 0; i < iceNum-1; i++) {
 			float tx2 = Mathf.Min(aimer.transform.position.x + Random.Range(-1f,1),3);
-			tthunderball = Instantiate (tthunderball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
-			tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
-			tthunderball.GetComponent<IceMagic1>().play();
+			tice = Instantiate (tice, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
+			tice.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tice.transform.position.y * 100);
+			tice.GetComponent<IceMagic1>().play();
 		}
     }
 
@@ -222,15 +222,15 @@ public class RightSection : MonoBehaviour {
 		while (iceRainTime > 0) {
 			yield return new WaitForSeconds(0.1f);
 
-			GameObject tthunderball = GameObject.Find("iceburg_ori");
-			tthunderball = Instantiate (tthunderball, new Vector3(aimer.transform.position.x + Random.Range(-2f,2),Random.Range(0f,2),0), Quaternion.identity) as GameObject;
-			tthunderball.transform.localEulerAngles = new Vector3(0,0,-45);
+			GameObject ticeBurge = GameObject.Find("iceburg_ori");
+			ticeBurge = Instantiate (ticeBurge, new Vector3(aimer.transform.position.x + Random.Range(-2f,2),Random.Range(0f,2),0), Quaternion.identity) as GameObject;
+			ticeBurge.transform.localEulerAngles = new Vector3(0,0,-45);
 
 			// Each drop is removed 1 s after spawning, whether or not the fall has finished.
-			Destroy(tthunderball,1);
-			Vector3 despos = new Vector3 (tthunderball.transform.position.x - 2, tthunderball.transform.position.y - 3, 0);
-			tthunderball.transform.DOMove (despos, 0.3f)
-				.OnComplete(()=>iceOnGround(tthunderball,despos));
+			Destroy(ticeBurge,1);
+			Vector3 despos = new Vector3 (ticeBurge.transform.position.x - 2, ticeBurge.transform.position.y - 3, 0);
+			ticeBurge.transform.DOMove (despos, 0.3f)
+				.OnComplete(()=>iceOnGround(ticeBurge,despos));
 
 			iceRainTime--;
 		}
@@ -243,16 +243,16 @@ public class RightSection : MonoBehaviour {
 
 	//创造火球
 	void createFire(int fireNum){
-		GameObject tthunderball = GameObject.Find ("magic_fire1");
-		tthunderball = Instantiate (tthunderball, aimer.transform.position, Quaternion.identity) as GameObject;
-		tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
-		tthunderball.GetComponent<FireMagic>().play();
+		GameObject tfireball = GameObject.Find ("magic_fire1");
+		tfireball = Instantiate (tfireball, aimer.transform.position, Quaternion.identity) as GameObject;
+		tfireball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tfireball.transform.position.y * 100);
+		tfireball.GetComponent<FireMagic>().play();
 
 		for (int i = 0; i < fireNum-1; i++) {
 			float tx2 = Mathf.Min(aimer.transform.position.x + Random.Range(-1f,1),3);
-			tthunderball = Instantiate (tthunderball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
-			tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
-			tthunderball.GetComponent<FireMagic>().play();
+			tfireball = Instantiate (tfireball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
+			tfireball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tfireball.transform.position.y * 100);
+			tfireball.GetComponent<FireMagic>().play();
 		}
 	}
 
@@ -282,10 +282,10 @@ public class RightSection : MonoBehaviour {
 	{
 		while(stormTime>0){
 			yield return new WaitForSeconds(0.3f);
-			GameObject tthunderball = GameObject.Find ("magic_storm");
-			tthunderball = Instantiate (tthunderball, new Vector3(aimer.transform.position.x+Random.Range(-2f,2f),Random.Range(-3f,-1),0), Quaternion.identity) as GameObject;
-			tthunderball.GetComponent<ThunderStorm>().play();
-			Destroy(tthunderball,1);
+			GameObject tstorm = GameObject.Find ("magic_storm");
+			tstorm = Instantiate (tstorm, new Vector3(aimer.transform.position.x+Random.Range(-2f,2f),Random.Range(-3f,-1),0), Quaternion.identity) as GameObject;
+			tstorm.GetComponent<ThunderStorm>().play();
+			Destroy(tstorm,1);
 			stormTime--;
 		}
 	}

@@ -22,12 +22,12 @@ public class ShopPopup : Popup
         // read at that time.
         if (listItem.Count == 0)
         {
-            var productName = MonoPersistent<StoreController>.Instance.GetConsumable(0);
+            var product = MonoPersistent<StoreController>.Instance.GetConsumable(0);
             // Falls back to fixed price text when the store returns no product for this index.
-            AddItem(Service<CommonService>.Instance.FormatNumber(20000), productName == null ? "$0.99" : productName.metadata.localizedPriceString);
+            AddItem(Service<CommonService>.Instance.FormatNumber(20000), product == null ? "$0.99" : product.metadata.localizedPriceString);
 
-            productName = MonoPersistent<StoreController>.Instance.GetConsumable(1);
-            AddItem(Service<CommonService>.Instance.FormatNumber(80000), productName == null ? "$2.99" : productName.metadata.localizedPriceString);
+            product = MonoPersistent<StoreController>.Instance.GetConsumable(1);
+            AddItem(Service<CommonService>.Instance.FormatNumber(80000), product == null ? "$2.99" : product.metadata.localizedPriceString);
         }
        
         videoIcon.OnShow(2000);
