@@ -202,7 +202,7 @@ public class RightSection : MonoBehaviour {
     //创造冰块
     private void createIce(int iceNum){
 		GameObject tice = GameObject.Find ("icemagic_1");
-		tice = Instantiate (tice, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity) as GameObject;
+		tice = Instantiate (tice, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity);
 		// Lower sprites draw in front. For example, y = -1.5 gives 1000 + 150 = 1150.
 		tice.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tice.transform.position.y * 100);
 		tice.GetComponent<IceMagic1>().play();
@@ -211,7 +211,7 @@ public class RightSection : MonoBehaviour {
 		// aimer, capped at x = 3, and at y between -2 and -1.
 		for (int i = 0; i < iceNum-1; i++) {
 			float tx2 = Mathf.Min(aimer.transform.position.x + Random.Range(-1f,1),3);
-			tice = Instantiate (tice, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
+			tice = Instantiate (tice, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity);
 			tice.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tice.transform.position.y * 100);
 			tice.GetComponent<IceMagic1>().play();
 		}
@@ -223,7 +223,7 @@ public class RightSection : MonoBehaviour {
 			yield return new WaitForSeconds(0.1f);
 
 			GameObject ticeBurge = GameObject.Find("iceburg_ori");
-			ticeBurge = Instantiate (ticeBurge, new Vector3(aimer.transform.position.x + Random.Range(-2f,2),Random.Range(0f,2),0), Quaternion.identity) as GameObject;
+			ticeBurge = Instantiate (ticeBurge, new Vector3(aimer.transform.position.x + Random.Range(-2f,2),Random.Range(0f,2),0), Quaternion.identity);
 			ticeBurge.transform.localEulerAngles = new Vector3(0,0,-45);
 
 			// Each drop is removed 1 s after spawning, whether or not the fall has finished.
@@ -244,13 +244,13 @@ public class RightSection : MonoBehaviour {
 	//创造火球
 	void createFire(int fireNum){
 		GameObject tfireball = GameObject.Find ("magic_fire1");
-		tfireball = Instantiate (tfireball, aimer.transform.position, Quaternion.identity) as GameObject;
+		tfireball = Instantiate (tfireball, aimer.transform.position, Quaternion.identity);
 		tfireball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tfireball.transform.position.y * 100);
 		tfireball.GetComponent<FireMagic>().play();
 
 		for (int i = 0; i < fireNum-1; i++) {
 			float tx2 = Mathf.Min(aimer.transform.position.x + Random.Range(-1f,1),3);
-			tfireball = Instantiate (tfireball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
+			tfireball = Instantiate (tfireball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity);
 			tfireball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tfireball.transform.position.y * 100);
 			tfireball.GetComponent<FireMagic>().play();
 		}
@@ -266,13 +266,13 @@ public class RightSection : MonoBehaviour {
 	//创建雷电球
 	void createThunder(int thunderNum){
 		GameObject tthunderball = GameObject.Find ("magic_thunder");
-		tthunderball = Instantiate (tthunderball, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity) as GameObject;
+		tthunderball = Instantiate (tthunderball, new Vector3(aimer.transform.position.x,Mathf.Min(aimer.transform.position.y,-1),0), Quaternion.identity);
 		tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
 		tthunderball.GetComponent<ThunderMagic>().play();
 
 		for (int i = 0; i < thunderNum-1; i++) {
 			float tx2 = Mathf.Min(aimer.transform.position.x + Random.Range(-1f,1),3);
-			tthunderball = Instantiate (tthunderball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity) as GameObject;
+			tthunderball = Instantiate (tthunderball, new Vector3(tx2,Random.Range(-2f,-1),0), Quaternion.identity);
 			tthunderball.GetComponent<SpriteRenderer> ().sortingOrder = 1000 - (int)(tthunderball.transform.position.y * 100);
 			tthunderball.GetComponent<ThunderMagic>().play();
 		}
@@ -283,7 +283,7 @@ public class RightSection : MonoBehaviour {
 		while(stormTime>0){
 			yield return new WaitForSeconds(0.3f);
 			GameObject tstorm = GameObject.Find ("magic_storm");
-			tstorm = Instantiate (tstorm, new Vector3(aimer.transform.position.x+Random.Range(-2f,2f),Random.Range(-3f,-1),0), Quaternion.identity) as GameObject;
+			tstorm = Instantiate (tstorm, new Vector3(aimer.transform.position.x+Random.Range(-2f,2f),Random.Range(-3f,-1),0), Quaternion.identity);
 			tstorm.GetComponent<ThunderStorm>().play();
 			Destroy(tstorm,1);
 			stormTime--;

@@ -26,7 +26,7 @@ public class UnityVideoReward : IVideoRewardProvider
             this.onError = onError;
 
             ShowOptions opt = new ShowOptions();
-            opt.resultCallback = new Action<ShowResult>(HandleShowResult);
+            opt.resultCallback = HandleShowResult;
 
             Advertisement.Show(zoneId, opt);
         }

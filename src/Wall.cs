@@ -83,7 +83,7 @@ public class Wall : MonoBehaviour
 			GameData.getInstance().life = 0;
 		}
 		txthp.text = GameData.getInstance().life.ToString() + "/" + GameData.getInstance().maxLife;
-		hppbr.fillAmount = GameData.getInstance().life / (float)GameData.getInstance().maxLife;
+		hppbr.fillAmount = GameData.getInstance().life / GameData.getInstance().maxLife;
 		// Hits of 100 or more shake the camera; resetPos then restores the position saved in
 		// Start.
 		if (cHurtInfo[0] >= 100)
@@ -186,7 +186,7 @@ public class Wall : MonoBehaviour
 
 	void refreshHp()
 	{
-		hppbr.fillAmount = GameData.getInstance().life / (float)GameData.getInstance().maxLife;
+		hppbr.fillAmount = GameData.getInstance().life / GameData.getInstance().maxLife;
 		txthp.text = GameData.getInstance().life.ToString() + "/" + GameData.getInstance().maxLife;
 	}
 }
