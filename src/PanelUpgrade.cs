@@ -80,7 +80,6 @@ public class PanelUpgrade : UI.Popup
     }
     public void OnClick(GameObject g)
     {
-        GameObject panelfade = GameObject.Find("PanelFade");
         switch (g.name)
         {
             case "btnClose":
